@@ -48,7 +48,7 @@ public class Object
     }
 
     public static T[] FindObjectsOfType<T>() where T : Object =>
-        GameObject.scene.Where(o => o.activeInHierarchy).SelectMany(o => o.composants.Prepend<Object>(o)).OfType<T>().ToArray();
+        GameObject.Actifs().SelectMany(o => o.composants.Prepend<Object>(o)).OfType<T>().ToArray();
 }
 
 public class GameObject : Object
@@ -92,7 +92,7 @@ public class GameObject : Object
         foreach (var b in composants.OfType<MonoBehaviour>().ToArray()) b.Appelle(methodName, value);
     }
 
-    static IEnumerable<GameObject> Actifs() => scene.Where(o => o.activeInHierarchy);
+    internal static IEnumerable<GameObject> Actifs() => scene.Where(o => o.activeInHierarchy);
     public static GameObject Find(string name) => Actifs().FirstOrDefault(o => o.name == name);
     public static GameObject FindGameObjectWithTag(string tag) => Actifs().FirstOrDefault(o => o.tag == tag);
     public static GameObject[] FindGameObjectsWithTag(string tag) => Actifs().Where(o => o.tag == tag).ToArray();
