@@ -234,5 +234,10 @@ public class JeuTests
         C("echap");
         Assert.Equal("Acceuil", SceneManager.GetActiveScene().name);
         Assert.Equal(-50, Total());
+        Partie();
+        C("contact \"Balle Rouge\" \"Recipient 10(Clone)\"");
+        C("echap");
+        Assert.Equal("Acceuil", SceneManager.GetActiveScene().name);
+        Assert.Equal(-40, Total());
     }
 }

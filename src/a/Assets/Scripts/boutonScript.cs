@@ -21,7 +21,14 @@ public class Boutons : MonoBehaviour {
         {
             if (Time.timeScale == 0)
             {
-                RetourAcceuilDepuisPause();
+                if (panneauPause.activeInHierarchy)
+                {
+                    RetourAcceuilDepuisPause();
+                }
+                else
+                {
+                    RetourAcceuil();
+                }
             }
             else if (SceneManager.GetActiveScene().buildIndex == 0)
             {
