@@ -29,9 +29,9 @@ public class ClickSurBalle_ChoixBalle : MonoBehaviour
         Vector3 wp = Camera.main.ScreenToWorldPoint(pos);
         Vector2 touchPos = new Vector2(wp.x, wp.y);
         Collider2D hit = Physics2D.OverlapPoint(touchPos);
-        if (hit && hit.GetComponent<Collider2D>().tag.Equals("Balle"))
+        if (hit && hit.tag.Equals("Balle"))
         {
-            ChoixBalle(hit.GetComponent<Collider2D>().gameObject);
+            ChoixBalle(hit.gameObject);
         }
     }
 

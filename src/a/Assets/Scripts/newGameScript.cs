@@ -159,7 +159,7 @@ public class NouvellePartieAleatoire : MonoBehaviour {
         for (float l = 1; l <= nombreClous / Random.Range(30, 50) ; l++)
         {
             position = listePositionClous[Random.Range(0, nombreClous)];
-            GameObject barre = Instantiate(go_barrePivot, position, Quaternion.identity) as GameObject;
+            GameObject barre = Instantiate(go_barrePivot, position, Quaternion.identity);
             barre.GetComponent<BarrePivotRotation>().speed = (Random.Range(0, 2) * 400) - 200;
         }
 
